@@ -31,7 +31,7 @@ namespace WindowsFormsApplication1
         /// в 1993 году нужно вызвать значение:
         /// pokaz[22,1,3];
         /// </summary>
-        double[,,] pokaz = new double[88 + 2, 13 + 2, 150]; //кол-во регионов=88, показателей=13, лет=150
+        public double[,,] pokaz = new double[88 + 2, 13 + 2, 150]; //кол-во регионов=88, показателей=13, лет=150
 
         //цыфра указывает, данные какоо региона показывать на графике
         int PokazatRegion = 0;
@@ -67,7 +67,7 @@ namespace WindowsFormsApplication1
         /// Per-indicator maximum over all regions and years, indexed 1..13. It starts at 0, so an
         /// indicator with no positive values keeps 0. It is computed once, in the constructor.
         /// </summary>
-        double[] MaxGlobal = new double[15];
+        public double[] MaxGlobal = new double[15];
 
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.ComboBox comboBox1;
