@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -59,6 +61,31 @@ namespace WindowsFormsApplication1.Tests
 
                 years.SelectedItem = "Все года";
                 Assert.Equal(regions.OrderByDescending(i => Enumerable.Range(0, 18).Sum(k => scores[i, k])), Regions(table));
+            }
+        }
+
+        [Fact]
+        public void ReportIsSavedInTableOrder()
+        {
+            using (Form1 main = new Form1())
+            using (FormShowRazvitie table = OpenRanking(main))
+            {
+                Button save = Ui.Find<Button>(table, "button1");
+                foreach (string year in new[] { "Все года", "2000" })
+                {
+                    Ui.Find<ComboBox>(table, "comboBox1").SelectedItem = year;
+                    string report = Path.Combine(Directory.GetCurrentDirectory(), year + ".txt");
+                    Assert.Empty(Ui.Answer(save.PerformClick, report));
+
+                    var rows = Ui.Find<DataGridView>(table, "dataGridView1").Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow)
+                        .Select(row => string.Join("\t", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value)));
+                    Assert.Equal(new[] { "Место в рейтинге\tНомер региона\tНазвание региона\tОценка" }.Concat(rows),
+                        File.ReadAllLines(report, Encoding.GetEncoding(1251)));
+                }
+
+                string missing = Path.Combine(Directory.GetCurrentDirectory(), "no such folder", "report.txt");
+                Assert.Equal(new[] { "Невозможно создать файл" }, Ui.Answer(save.PerformClick, missing));
+                Assert.False(File.Exists(missing));
             }
         }
     }
