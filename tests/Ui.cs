@@ -74,7 +74,8 @@ namespace WindowsFormsApplication1.Tests
 
         /// <summary>
         /// Runs action while a timer answers its dialogs: a MessageBox is recorded and answered
-        /// Yes (or OK), a file dialog gets the next of files. Returns the messages shown.
+        /// Yes (No when no file is left) or OK, a file dialog gets the next of files. Returns the
+        /// messages shown.
         /// </summary>
         public static List<string> Answer(Action action, params string[] files)
         {
@@ -91,7 +92,9 @@ namespace WindowsFormsApplication1.Tests
                     List<Control> controls = form.Controls.Cast<Control>().ToList();
                     if (type == "MessageBoxForm") messages.Add(Private<string>(form, "msgbox_text"));
                     else controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = files[next++];
-                    controls.OfType<Button>().First(b => new[] { "Yes", "OK", "Open", "Save" }.Contains(b.Text)).PerformClick();
+                    // With no file left for a dialog, No ends the program rather than asking forever.
+                    string[] buttons = next < files.Length ? new[] { "Yes", "OK", "Open", "Save" } : new[] { "No", "OK", "Open", "Save" };
+                    controls.OfType<Button>().First(b => buttons.Contains(b.Text)).PerformClick();
                 }
             };
             timer.Start();
