@@ -32,7 +32,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         /// <summary>Opens the ranking through Form1's button, as the program does.</summary>
-        internal static FormShowRazvitie OpenRanking(Form1 main)
+        static FormShowRazvitie OpenRanking(Form1 main)
         {
             Ui.WorkDir("data.txt");
             Ui.WriteData("data.txt");
@@ -41,10 +41,14 @@ namespace WindowsFormsApplication1.Tests
             return Application.OpenForms.OfType<FormShowRazvitie>().Single();
         }
 
-        internal static List<int> Regions(FormShowRazvitie table)
+        static IEnumerable<DataGridViewRow> Rows(FormShowRazvitie table)
         {
-            return Ui.Find<DataGridView>(table, "dataGridView1").Rows.Cast<DataGridViewRow>()
-                .Where(row => !row.IsNewRow).Select(row => (int)row.Cells[1].Value).ToList();
+            return Ui.Find<DataGridView>(table, "dataGridView1").Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow);
+        }
+
+        static List<int> Regions(FormShowRazvitie table)
+        {
+            return Rows(table).Select(row => (int)row.Cells[1].Value).ToList();
         }
 
         [Fact]
@@ -77,8 +81,7 @@ namespace WindowsFormsApplication1.Tests
                     string report = Path.Combine(Directory.GetCurrentDirectory(), year + ".txt");
                     Assert.Empty(Ui.Answer(save.PerformClick, report));
 
-                    var rows = Ui.Find<DataGridView>(table, "dataGridView1").Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow)
-                        .Select(row => string.Join("\t", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value)));
+                    var rows = Rows(table).Select(row => string.Join("\t", row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value)));
                     Assert.Equal(new[] { "Место в рейтинге\tНомер региона\tНазвание региона\tОценка" }.Concat(rows),
                         File.ReadAllLines(report, Encoding.GetEncoding(1251)));
                 }
