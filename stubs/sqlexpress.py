@@ -73,11 +73,11 @@ def results(cursor):
     for row in rows:
         out.append(b"\xd1")
         for value, kind in zip(row, kinds):
-            if kind is str:
+            if value is None:
+                out.append(b"\xff\xff" if kind is str else b"\x00")
+            elif kind is str:
                 text = str(value).encode("utf-16-le")
-                out.append(b"\xff\xff" if value is None else struct.pack("<H", len(text)) + text)
-            elif value is None:
-                out.append(b"\x00")
+                out.append(struct.pack("<H", len(text)) + text)
             elif kind is int:
                 out.append(struct.pack("<Bi", 4, value))
             else:
