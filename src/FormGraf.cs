@@ -278,7 +278,9 @@ namespace WindowsFormsApplication1
 
             // One tick per year. The fixed year labels sit every 5 years, 100 px apart.
             for (int i = 0; i <= chisloperiodov; i++) g.DrawLine(pen, 50 + 20 * i, 500, 50 + 20 * i, 505);
-            
+            pen.Dispose();
+            pen2.Dispose();
+            g.Dispose();
 
 
             
@@ -409,9 +411,10 @@ namespace WindowsFormsApplication1
             {
 
 
+                StreamReader MyReadStream = null;
                 try
                 {
-                    StreamReader MyReadStream = File.OpenText(openFileDialog1.FileName);
+                    MyReadStream = File.OpenText(openFileDialog1.FileName);
 
                     string str = "\t";
                     char[] delimeter = str.ToCharArray();
@@ -442,9 +445,11 @@ namespace WindowsFormsApplication1
 
                     }
 
+                    MyReadStream.Close();
                 }
                 catch (Exception ex)
                 {
+                        if (MyReadStream != null) MyReadStream.Close();
                         DialogResult message = MessageBox.Show("ОШИБКА: невозможно открыть файл: " + ex.Message + " ОТКРЫТЬ ДРУГОЙ ФАЙЛ?", "Ошибка!", MessageBoxButtons.YesNo);
                         if (message == DialogResult.Yes)
                         {
@@ -536,6 +541,8 @@ namespace WindowsFormsApplication1
                 // Segment i joins year i to year i + 1, giving 17 segments.
                 g.DrawLine(pen29, 50 + i * 20, 500 - koordinatiY[i], 70 + i * 20, 500 - koordinatiY[i + 1]);
             }
+            pen29.Dispose();
+            g.Dispose();
             
             label16.Text = Convert.ToString(maxy1);
             label17.Text = Convert.ToString(maxy1 / 2);
