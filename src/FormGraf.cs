@@ -470,7 +470,7 @@ namespace WindowsFormsApplication1
         {
 
             Graphics g = this.CreateGraphics();
-            Pen pen29 = new Pen(Color.Red, grafikboard);
+            Pen penGrafik = new Pen(Color.Red, grafikboard);
 
             // Sized like the year dimension of pokaz; only 0..chisloperiodov is used.
             int[] koordinatiY = new int[150];
@@ -539,9 +539,9 @@ namespace WindowsFormsApplication1
             for (int i = 0; i < chisloperiodov; i++)
             {
                 // Segment i joins year i to year i + 1, giving 17 segments.
-                g.DrawLine(pen29, 50 + i * 20, 500 - koordinatiY[i], 70 + i * 20, 500 - koordinatiY[i + 1]);
+                g.DrawLine(penGrafik, 50 + i * 20, 500 - koordinatiY[i], 70 + i * 20, 500 - koordinatiY[i + 1]);
             }
-            pen29.Dispose();
+            penGrafik.Dispose();
             g.Dispose();
             
             label16.Text = Convert.ToString(maxy1);
