@@ -416,8 +416,7 @@ namespace WindowsFormsApplication1
                 {
                     MyReadStream = File.OpenText(openFileDialog1.FileName);
 
-                    string str = "\t";
-                    char[] delimeter = str.ToCharArray();
+                    char[] delimeter = "\t".ToCharArray();
                     string myString1;
                     // The first line is a header and is discarded.
                     myString1 = MyReadStream.ReadLine();
