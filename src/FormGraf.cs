@@ -424,9 +424,9 @@ namespace WindowsFormsApplication1
                     // 18 years (0..chisloperiodov) times 88 regions gives 1584 data rows after the
                     // header line. A shorter file makes ReadLine return null, and the failing
                     // Split lands in the catch below.
-                    int a = (chisloperiodov + 1) * chisloregionov;
+                    int chislostrok = (chisloperiodov + 1) * chisloregionov;
 
-                    for (int i = 0; i < a; i++)
+                    for (int i = 0; i < chislostrok; i++)
                     {
                         myString1 = MyReadStream.ReadLine();
 
