@@ -231,10 +231,10 @@ namespace WindowsFormsApplication1
                     File.Open(SaveFileDialog1.FileName, FileMode.Truncate).Close();
                     // Code page 1251 stores the Cyrillic headers and names one byte per character;
                     // false overwrites any existing content.
-                    StreamWriter sr = new StreamWriter(SaveFileDialog1.FileName, false, Encoding.GetEncoding(1251));
+                    StreamWriter sw = new StreamWriter(SaveFileDialog1.FileName, false, Encoding.GetEncoding(1251));
                     // Tab-separated columns in the same order as the table: rank, region number,
                     // name, score.
-                    sr.WriteLine("Место в рейтинге" + "\t" + "Номер региона" + "\t" + "Название региона" + "\t" + "Оценка");
+                    sw.WriteLine("Место в рейтинге" + "\t" + "Номер региона" + "\t" + "Название региона" + "\t" + "Оценка");
                     if (comboBox1.Text == "Все года")
                     {
                         double[] rankaverage = new double[150];
@@ -258,7 +258,7 @@ namespace WindowsFormsApplication1
                                     NameOfRegion[t + 1] = tempname;
                                 }
                         for (int i = 1; i < 89; i++)
-                            sr.WriteLine(i + "\t" + NumberOfRegion[i] + "\t" + NameOfRegion[i] + "\t" + rankaverage[i]);
+                            sw.WriteLine(i + "\t" + NumberOfRegion[i] + "\t" + NameOfRegion[i] + "\t" + rankaverage[i]);
                     }
                     else
                     {
@@ -280,9 +280,9 @@ namespace WindowsFormsApplication1
                                     NameOfRegion[t + 1] = tempname;
                                 }
                         for (int i = 1; i < 89; i++)
-                            sr.WriteLine(i + "\t" + NumberOfRegion[i] + "\t" + NameOfRegion[i] + "\t" + ocenka[i, time]);
+                            sw.WriteLine(i + "\t" + NumberOfRegion[i] + "\t" + NameOfRegion[i] + "\t" + ocenka[i, time]);
                     }
-                    sr.Close();
+                    sw.Close();
                 }
                 catch (Exception)
                 {
